@@ -1,0 +1,76 @@
+using System.Collections.Generic;
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// Holds the user, the scenario list and the best scenario.
+/// </summary>
+public class CPersistence : MonoBehaviour
+{
+    private static CPersistence _instance;
+
+    public SUser              _user;
+    public List<SScenary>     _scenaryList;
+    public SScenary           _bestScenary;
+
+    CPersistence() {
+        
+    }//CPersistence()
+
+    /// <summary>
+    /// Returns null until _instance is assigned. Nothing shown sets it.
+    /// </summary>
+    public static CPersistence GetInstante() {
+        if(_instance == null) {
+        }
+        return _instance;
+    }//GetInstance()
+
+    /*
+     * GetAbsoluteBestScenary 
+     * DESC: Find from local persistence (by the moment) if there is an exercise who will triger the Dr title certification
+     *
+     */
+    public void GetAbsoluteBestScenary(string _urlRequest) {
+        //---------- LOCAL REQUEST -------------
+        if (_urlRequest == GameConstants.LOCAL_REQUEST_CODE) {
+
+            // Keeps the first scenario with the highest average, since only a strictly greater
+            // value replaces it.
+            for(int i = 0; i < _scenaryList.Count; i++) {
+                // _bestScenary is not reset first, so an earlier best value carries over between
+                // calls.
+                if (_bestScenary == null) {
+                    _bestScenary = _scenaryList[i];
+                }
+                else if (_bestScenary._overallPromedy < _scenaryList[i]._overallPromedy) {
+                    _bestScenary = _scenaryList[i];
+                }
+            }
+        }
+        //---------- SERVER REQUEST -------------
+        else {
+            
+        }//if/else
+    }//GetAbsoluteBestScenary
+
+    /// <summary>
+    /// Always returns false.
+    /// </summary>
+    public bool GetUserData(string _urlRequest, string _email, string _password) {
+        bool _result = false;
+
+
+        return _result;
+    }//GetUserData()
+
+    public void UpdateUserData(string _urlRequest)
+    {
+
+    }//UpdateUserData()
+
+    public IEnumerator CheckIfConnectionAvailable(string _urlRequest)
+    {
+        yield return null;
+    }
+}
