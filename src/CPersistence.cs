@@ -18,10 +18,13 @@ public class CPersistence : MonoBehaviour
     }//CPersistence()
 
     /// <summary>
-    /// Returns null until _instance is assigned. Nothing shown sets it.
+    /// Creates the instance, with an empty scenario list, on the first call; later calls return
+    /// that same one.
     /// </summary>
     public static CPersistence GetInstante() {
         if(_instance == null) {
+            _instance = new GameObject("CPersistence").AddComponent<CPersistence>();
+            _instance._scenaryList = new List<SScenary>();
         }
         return _instance;
     }//GetInstance()
@@ -37,9 +40,8 @@ public class CPersistence : MonoBehaviour
 
             // Keeps the first scenario with the highest average, since only a strictly greater
             // value replaces it.
+            _bestScenary = null;
             for(int i = 0; i < _scenaryList.Count; i++) {
-                // _bestScenary is not reset first, so an earlier best value carries over between
-                // calls.
                 if (_bestScenary == null) {
                     _bestScenary = _scenaryList[i];
                 }
@@ -69,8 +71,11 @@ public class CPersistence : MonoBehaviour
 
     }//UpdateUserData()
 
+    /// <summary>
+    /// Sends a GET to _urlRequest; WWWRequester._result holds whether it succeeded once this ends.
+    /// </summary>
     public IEnumerator CheckIfConnectionAvailable(string _urlRequest)
     {
-        yield return null;
+        yield return new WWWRequester().SendRequest(_urlRequest);
     }
 }

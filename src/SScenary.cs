@@ -47,10 +47,11 @@ public class SScenary
     }//SScenary()
 
     /// <summary>
-    /// The _id parameter shadows the field, so the field stays 0.
+    /// A scenario that carries only its id.
     /// </summary>
     public SScenary(string _urlRequest, int _id)
     {
+        this._id = _id;
 
     }//SScenary()
 

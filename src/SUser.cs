@@ -26,10 +26,11 @@ public class SUser
     }//SUser()
 
     /// <summary>
-    /// Leaves every field at its default, so _id is 0 here, not -1.
+    /// Leaves every field but _id at its default; _id is -1 as in the other constructor.
     /// </summary>
     public SUser(string _urlRequest)
     {
+        _id = -1;
 
     }//SUser()
 

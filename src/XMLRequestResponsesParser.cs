@@ -32,10 +32,9 @@ public class XMLRequestResponsesParser : MonoBehaviour
     {
         SkillsDataList l_resultadoBusqueda = JsonUtility.FromJson<SkillsDataList>(_xml);
 
-        // The log text names the scenaries parser even though this is the skills parser.
         if (l_resultadoBusqueda.Status != 0)
         {
-            Debug.Log("XMLGetScenariesDataParse error " + l_resultadoBusqueda.Status);
+            Debug.Log("XMLGetSkillsDataParse error " + l_resultadoBusqueda.Status);
             return new List<SSkillData>();
         }
 
