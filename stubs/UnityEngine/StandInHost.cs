@@ -37,7 +37,7 @@ namespace UnityEngine
             Time.time += _deltaTime;
             List<MonoBehaviour> l_behaviours = _objects.Where(o => o && o.activeSelf)
                 .SelectMany(o => o._components.OfType<MonoBehaviour>()).ToList();
-            foreach (MonoBehaviour l_behaviour in l_behaviours.Where(b => !b._started))
+            foreach (MonoBehaviour l_behaviour in l_behaviours.Where(b => !b._started && b.enabled))
             {
                 l_behaviour._started = true;
                 Send(l_behaviour, "Start");
