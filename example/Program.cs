@@ -71,8 +71,8 @@ l_simulate._simulateUnlocked = l_simulateObject.AddComponent<Image>();
 StandInHost.RunFrame(FRAME);
 Console.WriteLine("== Scene started: " + SceneManager.GetActiveScene().name);
 Console.WriteLine("Loading overlay on: " + l_advice._childAdvice.activeSelf + "; lost connection warning on: " + l_advice._lostConectionAdvice.activeSelf);
-FieldInfo l_musicSource = typeof(CAudioManager).GetField("_musicSource", BindingFlags.NonPublic | BindingFlags.Instance);
-Console.WriteLine("Music playing: " + ((AudioSource)l_musicSource.GetValue(l_audio)).clip.name + ", " + ((AudioSource)l_musicSource.GetValue(l_audio)).isPlaying);
+AudioSource l_musicSource = (AudioSource)typeof(CAudioManager).GetField("_musicSource", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(l_audio);
+Console.WriteLine("Music playing: " + l_musicSource.clip.name + ", " + l_musicSource.isPlaying);
 Console.WriteLine("Skills loading panel on: " + l_skills._loadingPanel.activeSelf + "; skills panel on: " + l_skills._habilidadesPanel.activeSelf);
 
 // ---------- The steadiness exercise: the instrument drifts 0.01 a frame for two seconds ----------
