@@ -28,5 +28,6 @@ public class WWWRequester
         _result = string.IsNullOrEmpty(request.error);
         if(!_result)
             Debug.Log("Request error " + request.error);
+        request.Dispose();
     }//IEnumerator SendRequest()
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Text;
 using System.Xml;
@@ -206,12 +207,12 @@ public class XMLRequestResponsesParser : MonoBehaviour
     }//XMLGetBestSkillResultsParse()
 
     /// <summary>
-    /// Uses a 24-hour, sortable format, for example 2000-01-02 13:04:05. The DateTime's kind is not
-    /// converted.
+    /// Uses a 24-hour, sortable format, for example 2000-01-02 13:04:05, whatever the device's culture.
+    /// The DateTime's kind is not converted.
     /// </summary>
     public static string ParseDate(DateTime _date)
     {
-        string l_fecha = _date.ToString("yyyy-MM-dd HH:mm:ss");
+        string l_fecha = _date.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
         Debug.Log(l_fecha);
         return l_fecha;
     }//ParseDate

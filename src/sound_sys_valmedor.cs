@@ -115,8 +115,9 @@ public class CAudioManager : MonoBehaviour {
     // Stop music playing
     public void StopMusic()
     {
-        // Throws if no music has ever been played, since the source is only made by PlayMusic.
-        _musicSource.Stop();
+        // Nothing to stop if no music has ever been played, since the source is only made by PlayMusic.
+        if (_musicSource != null)
+            _musicSource.Stop();
     }
 
     // Play audio SFX at point
@@ -130,12 +131,12 @@ public class CAudioManager : MonoBehaviour {
         audio.loop = loops;
         audio.transform.position = pos;
         audio.Play();
-        // One-shot sources are also added to the list. Once destroyed they remain as null entries
-        // until StopAllSFX clears the list.
+        // One-shot sources are also added to the list. Destroyed ones are dropped on the next play.
+        _SFXsources.RemoveAll(_source => _source == null);
         _SFXsources.Add(audio);
-        // audio.clip.length throws when the hash has no clip.
+        // A hash with no clip is silent and its object is destroyed at once.
         if (!loops && audio != null)
-            Destroy(audio.gameObject, audio.clip.length);
+            Destroy(audio.gameObject, audio.clip != null ? audio.clip.length : 0f);
     }
 
     // Simple method to play a SFX from anywhere

@@ -85,7 +85,7 @@ namespace UnityEngine
     /// <summary>
     /// A GET sent at once through HttpClient; a coroutine that yields it waits until it is done.
     /// </summary>
-    public class WWW
+    public class WWW : IDisposable
     {
         private static readonly HttpClient _client = new HttpClient();
         private readonly Task _task;
@@ -114,5 +114,12 @@ namespace UnityEngine
                 error = l_exception.Message;
             }
         }//Fetch()
+
+        /// <summary>
+        /// The stand-in holds no native request, so there is nothing to release.
+        /// </summary>
+        public void Dispose()
+        {
+        }//Dispose()
     }
 }

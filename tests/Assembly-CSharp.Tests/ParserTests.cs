@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -105,5 +106,17 @@ public class ParserTests
     public void ParseDateIsSortableAnd24Hour()
     {
         Assert.Equal("2000-01-02 13:04:05", XMLRequestResponsesParser.ParseDate(new DateTime(2000, 1, 2, 13, 4, 5)));
+        CultureInfo l_culture = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+        l_culture.DateTimeFormat.TimeSeparator = ".";
+        CultureInfo l_previous = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = l_culture;
+        try
+        {
+            Assert.Equal("2000-01-02 13:04:05", XMLRequestResponsesParser.ParseDate(new DateTime(2000, 1, 2, 13, 4, 5)));
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = l_previous;
+        }
     }
 }

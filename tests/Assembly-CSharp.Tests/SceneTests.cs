@@ -146,6 +146,7 @@ public class SceneTests
             new AudioSerial { hash = "Drill", clip = AudioClip.Create("Drill", 44100, 1, 44100, false) } };
         l_audio._masterMixer = new AudioMixer();
         typeof(CAudioManager).GetField("_playSongOfAwake", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(l_audio, true);
+        l_audio.StopMusic();
         StandInHost.RunFrame(0.02f);
         AudioSource l_music = (AudioSource)Private(l_audio, "_musicSource");
         Assert.True(l_music.isPlaying && l_music.clip.name == "Ambiente");
@@ -158,10 +159,14 @@ public class SceneTests
         Assert.True(l_click.isPlaying);
         Frames(0.3f);
         Assert.True(l_click == null);
+        l_audio.PlaySFX("Unknown");
+        AudioSource l_silent = l_sources.Last();
+        StandInHost.RunFrame(0.02f);
+        Assert.True(l_silent == null);
         l_audio.PlaySFX("Drill", true);
         l_audio.PlaySFX("Drill", true);
         l_audio.PlaySFX("Button2", true);
-        List<AudioSource> l_loops = l_sources.Skip(1).ToList();
+        List<AudioSource> l_loops = l_sources.TakeLast(3).ToList();
         l_audio.StopSFX("Drill");
         StandInHost.RunFrame(0.02f);
         Assert.Equal(new[] { false, true, true }, l_loops.Select(s => s != null));
