@@ -112,7 +112,7 @@ for (int i = 0; i < l_skills._barras.Length; i++)
 }
 
 // ---------- The local scenarios and the connection check ----------
-CPersistence l_persistence = CPersistence.GetInstante();
+CPersistence l_persistence = CPersistence.GetInstance();
 l_persistence._scenaryList.Add(new SScenary("", 1, 80, 90, 255, 70, 60, 50));
 l_persistence._scenaryList.Add(new SScenary("", 1, 90, 95, 85, 80, 75, 70));
 l_persistence._scenaryList.Add(new SScenary("", 1, 40, 50, 60, 70, 80, 90));

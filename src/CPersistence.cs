@@ -21,7 +21,7 @@ public class CPersistence : MonoBehaviour
     /// Creates the instance, with an empty scenario list, on the first call; later calls return
     /// that same one.
     /// </summary>
-    public static CPersistence GetInstante() {
+    public static CPersistence GetInstance() {
         if(_instance == null) {
             _instance = new GameObject("CPersistence").AddComponent<CPersistence>();
             _instance._scenaryList = new List<SScenary>();

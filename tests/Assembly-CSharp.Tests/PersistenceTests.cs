@@ -14,10 +14,10 @@ public class PersistenceTests
     }
 
     [Fact]
-    public void GetInstanteCreatesOneInstanceWithAnEmptyList()
+    public void GetInstanceCreatesOneInstanceWithAnEmptyList()
     {
-        CPersistence l_persistence = CPersistence.GetInstante();
-        Assert.Same(l_persistence, CPersistence.GetInstante());
+        CPersistence l_persistence = CPersistence.GetInstance();
+        Assert.Same(l_persistence, CPersistence.GetInstance());
         l_persistence.GetAbsoluteBestScenary(GameConstants.LOCAL_REQUEST_CODE);
         Assert.Null(l_persistence._bestScenary);
     }
@@ -25,7 +25,7 @@ public class PersistenceTests
     [Fact]
     public void BestScenaryIsTheFirstHighestOfTheCurrentList()
     {
-        CPersistence l_persistence = CPersistence.GetInstante();
+        CPersistence l_persistence = CPersistence.GetInstance();
         l_persistence._scenaryList.Add(new SScenary("", 1, 90, 90, 90, 90, 90, 90));
         l_persistence.GetAbsoluteBestScenary(GameConstants.LOCAL_REQUEST_CODE);
         SScenary l_first = new SScenary("", 1, 60, 60, 60, 60, 60, 60);
@@ -60,7 +60,7 @@ public class PersistenceTests
     /// </summary>
     private static bool Check(string _url)
     {
-        CPersistence l_persistence = CPersistence.GetInstante();
+        CPersistence l_persistence = CPersistence.GetInstance();
         bool l_done = false;
         IEnumerator Run()
         {
