@@ -34,13 +34,13 @@ public class CLoadingAdvice : MonoBehaviour {
       IEnumerator CheckForServerConection() {
             // The interval is read once, so changing it at runtime has no effect until Start runs
             // again.
-            WaitForSeconds _waitTime = new WaitForSeconds(_checkForServerConectionInterval);
+            WaitForSeconds l_waitTime = new WaitForSeconds(_checkForServerConectionInterval);
             while(true) {
                   // Reachability only reports whether a network path exists, not whether the
                   // server answers.
                   _isConnected = !NotInternetConnected();
                   _lostConectionAdvice.SetActive(!_isConnected);
-                  yield return _waitTime;
+                  yield return l_waitTime;
             }
       }
 

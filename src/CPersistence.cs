@@ -60,10 +60,10 @@ public class CPersistence : MonoBehaviour
     /// Always returns false.
     /// </summary>
     public bool GetUserData(string _urlRequest, string _email, string _password) {
-        bool _result = false;
+        bool l_result = false;
 
 
-        return _result;
+        return l_result;
     }//GetUserData()
 
     public void UpdateUserData(string _urlRequest)

@@ -22,14 +22,14 @@ public class CResultsPanel : MonoBehaviour {
 		// At most two decimals, for example 3.456 shows "3.46 mm".
 		_distance.text = distance.ToString("0.##") + " mm";
 	}
-    public void SetTime(float agility)
+    public void SetTime(float time)
     {
-        _time.text = agility.ToString("0.##") + "''";
+        _time.text = time.ToString("0.##") + "''";
     }
 
-    public void SetAccuracy(float steadiness)
+    public void SetAccuracy(float accuracy)
     {
-        _accuracy.text = steadiness.ToString("0.##") + " points";
+        _accuracy.text = accuracy.ToString("0.##") + " points";
     }
     
     public void BackToAllGames() {

@@ -15,7 +15,7 @@ public class WWWRequester
     //--------------------------------------------------------------------
     public WWWRequester() {
 
-    }//CWWWRequester()
+    }//WWWRequester()
 
     //--------------------------------------------------------------------
     public IEnumerator SendRequest(string _urlRequest)
