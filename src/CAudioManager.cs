@@ -66,7 +66,7 @@ public class CAudioManager : MonoBehaviour {
         // this manager.
         GameObject source = new GameObject("Music Source");
         _musicSource = source.AddComponent<AudioSource>();
-        _musicSource.GetComponent<AudioSource>().outputAudioMixerGroup = _musicMixer;
+        _musicSource.outputAudioMixerGroup = _musicMixer;
     }
 
     // Get music clip with the hash
@@ -126,7 +126,7 @@ public class CAudioManager : MonoBehaviour {
         // The GameObject is named after the hash, which is how StopSFX finds it later.
         GameObject source = new GameObject(hash);
         AudioSource audio = source.AddComponent<AudioSource>();
-        audio.GetComponent<AudioSource>().outputAudioMixerGroup = _fxMixer;
+        audio.outputAudioMixerGroup = _fxMixer;
         audio.clip = GetSFXClip(hash);
         audio.loop = loops;
         audio.transform.position = pos;

@@ -113,7 +113,6 @@ public class SteadinessManager : MonoBehaviour {
 	}
 
     private float Sigmoide(float x) {
-        float l_value = 1 / (1 + Mathf.Exp(-x));
-        return l_value;
+        return 1 / (1 + Mathf.Exp(-x));
     }
 }

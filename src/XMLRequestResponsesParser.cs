@@ -130,8 +130,7 @@ public class XMLRequestResponsesParser : MonoBehaviour
         XmlDocument l_xmlDoc = new XmlDocument();
         // With no resolver, external entities and DTDs are never fetched.
         l_xmlDoc.XmlResolver = null;
-        StringReader l_xmlReader = new StringReader(_xml);
-        l_xmlDoc.LoadXml(l_xmlReader.ReadToEnd());
+        l_xmlDoc.LoadXml(_xml);
 
         /*
             Scenary  0
@@ -223,36 +222,27 @@ public class XMLRequestResponsesParser : MonoBehaviour
     /// </summary>
     public static string XMLRaceInformationRequest(RaceInformationRequest request)
     {
-        string raceReqJson = JsonUtility.ToJson(request);
-
-        return raceReqJson;
+        return JsonUtility.ToJson(request);
     }
 
     public static string XMLGlobalRankingRequest(GlobalRankingRequest request)
     {
-        string raceReqJson = JsonUtility.ToJson(request);
-
-        return raceReqJson;
+        return JsonUtility.ToJson(request);
     }
 
     public static string XMLPersonalRankingRequest(PersonalRankingRequest request)
     {
-        string raceReqJson = JsonUtility.ToJson(request);
-
-        return raceReqJson;
+        return JsonUtility.ToJson(request);
     }
 
     public static string XMLRaceDataRequest(RaceDataRequest request)
     {
-        string raceReqJson = JsonUtility.ToJson(request);
-
-        return raceReqJson;
+        return JsonUtility.ToJson(request);
     }
 
     public static string XMLSubmitScenaryResultsSend(ScenaryResultRequest results)
     {
-        string resultsJson = JsonUtility.ToJson(results);
-        return resultsJson;
+        return JsonUtility.ToJson(results);
     }//XMLSubmitScenaryResultsSend()
 
     /// <summary>
@@ -265,8 +255,7 @@ public class XMLRequestResponsesParser : MonoBehaviour
 
         XmlDocument l_xmlDoc = new XmlDocument();
         l_xmlDoc.XmlResolver = null;
-        StringReader l_xmlReader = new StringReader(_xml);
-        l_xmlDoc.LoadXml(l_xmlReader.ReadToEnd());
+        l_xmlDoc.LoadXml(_xml);
 
         XmlNodeList l_searchResult = l_xmlDoc.GetElementsByTagName("ExerciseResult");
         foreach (XmlNode node in l_searchResult)
@@ -351,20 +340,17 @@ public class XMLRequestResponsesParser : MonoBehaviour
 
     public static string XMLUserRegisterSend(RegisterAccountRequest accountInfo)
     {
-        string registerJson = JsonUtility.ToJson(accountInfo);
-        return registerJson;
+        return JsonUtility.ToJson(accountInfo);
     }//XMLUserRegisterSend()
 
     public static string XMLUpdateUserDataSend(UpdateUserInfoRequest ueReq)
     {
-        string registerJson = JsonUtility.ToJson(ueReq);
-        return registerJson;
+        return JsonUtility.ToJson(ueReq);
     }//XMLUpdateUserDataSend()
 
     public static string XMLUserLoginSend(LoginRequest loginReq)
     {
-        string loginJson = JsonUtility.ToJson(loginReq);
-        return loginJson;
+        return JsonUtility.ToJson(loginReq);
     }//XMLUserLoginSend()
 
     /// <summary>
@@ -396,14 +382,12 @@ public class XMLRequestResponsesParser : MonoBehaviour
 
     public static string XMLUserRecoveryPasswordSend(RecoverPasswordRequest rpr)
     {
-        string requestJson = JsonUtility.ToJson(rpr);
-        return requestJson;
+        return JsonUtility.ToJson(rpr);
     }//XMLUserRecoveryPasswordSend()
 
     public static string XMLGetUserDataSend(string _token)
     {
-        UserDataRequest userReq = new UserDataRequest(_token);
-        return JsonUtility.ToJson(userReq);
+        return JsonUtility.ToJson(new UserDataRequest(_token));
 
     }//XMLGetUserDataSend()
 
@@ -427,10 +411,7 @@ public class XMLRequestResponsesParser : MonoBehaviour
         }
         else
         {
-            string l_errorMsg = string.Empty;
-            string l_msg = result.Message;
-            l_errorMsg += l_msg;
-            Debug.Log("XMLGetUserDataResponse error " + result.Status + '\n' + l_errorMsg);
+            Debug.Log("XMLGetUserDataResponse error " + result.Status + '\n' + result.Message);
         }
         return result.Status;
     }//XMLGetUserDataResponse
@@ -504,8 +485,7 @@ public class XMLRequestResponsesParser : MonoBehaviour
         Dictionary<string, string> l_parsedData = new Dictionary<string, string>();
         XmlDocument l_xmlDoc = new XmlDocument();
         l_xmlDoc.XmlResolver = null;
-        StringReader l_xmlReader = new StringReader(_responseText);
-        l_xmlDoc.LoadXml(l_xmlReader.ReadToEnd());
+        l_xmlDoc.LoadXml(_responseText);
         XmlNodeList l_statusInfo = l_xmlDoc.GetElementsByTagName("Status");
 
         foreach (XmlNode node in l_statusInfo)
@@ -544,8 +524,7 @@ public class XMLRequestResponsesParser : MonoBehaviour
         Dictionary<string, string> l_parsedData = new Dictionary<string, string>();
         XmlDocument l_xmlDoc = new XmlDocument();
         l_xmlDoc.XmlResolver = null;
-        StringReader l_xmlReader = new StringReader(_responseText);
-        l_xmlDoc.LoadXml(l_xmlReader.ReadToEnd());
+        l_xmlDoc.LoadXml(_responseText);
         XmlNodeList l_statusInfo = l_xmlDoc.GetElementsByTagName("Status");
 
         foreach (XmlNode node in l_statusInfo)

@@ -80,8 +80,6 @@ namespace UnityEngine
             return l_component;
         }//AddComponent()
 
-        public T GetComponent<T>() where T : Component => _components.OfType<T>().FirstOrDefault();
-
         /// <summary>
         /// Sends OnEnable or OnDisable to the enabled behaviours when the state changes.
         /// </summary>
@@ -113,8 +111,6 @@ namespace UnityEngine
         public Transform transform => gameObject.transform;
 
         public override string name { get => gameObject.name; set => gameObject.name = value; }
-
-        public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
     }
 
     public class Behaviour : Component
